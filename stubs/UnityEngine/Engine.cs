@@ -23,6 +23,9 @@ namespace UnityEngine
         /// <summary>Registers the code that builds a scene, for SceneManager.LoadScene.</summary>
         public static void AddScene(string name, Action build) => scenes[name] = build;
 
+        /// <summary>The scene's top objects, kept ones included, in the order they were made.</summary>
+        public static IEnumerable<GameObject> roots => objects.Where(o => o.transform.parent is null).ToArray();
+
         /// <summary>Ends every object, kept ones included, before a new run.</summary>
         public static void Reset()
         {

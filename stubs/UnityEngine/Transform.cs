@@ -23,6 +23,8 @@ namespace UnityEngine
             newParent?.children.Add(this);
         }
 
+        public int childCount => children.Count;
+        public Transform GetChild(int index) => children[index];
         public int GetSiblingIndex() => parent is null ? 0 : parent.children.IndexOf(this);
 
         internal Q rotation => parent is null ? localRotation : parent.rotation * localRotation;
