@@ -29,9 +29,7 @@ namespace UnityEngine
         /// <summary>Ends every object, kept ones included, before a new run.</summary>
         public static void Reset()
         {
-            foreach (var go in objects) go.destroyed = true;
-            objects.Clear();
-            components.Clear();
+            foreach (var go in roots) Destroy(go);
             coroutines.Clear();
             pendingScene = null;
             Input.SetKeys();
