@@ -22,7 +22,7 @@ public class JobTests : Play
         var theme = Object.FindObjectOfType<Theme>().themes;
         Do("click Theme Button");
         Assert.Equal(theme[1].panelColor, Get<Image>("Mode Panel").color);
-        Do("click Accessibility Mode Button", "wait 1");
+        Do("key UpArrow", "key Return", "wait 1");
         Assert.Null(Find("Mode Panel"));
         Assert.NotNull(Find("Menu Panel"));
         Assert.Same(settings, Object.FindObjectOfType<AppSettings>());
@@ -269,14 +269,14 @@ public class JobTests : Play
     [Theory]
     [InlineData("Accessibility", true)]
     [InlineData("Standalone", false)]
-    public void Job16_ArrowKeysReadItemsOnlyInAccessibility(string mode, bool speaks)
+    public void Job16_ArrowKeysClicksAndSlidersAreReadOnlyInAccessibility(string mode, bool speaks)
     {
         Start(mode);
-        Do("key DownArrow", "wait 8", "key UpArrow", "wait 8", "click Help Button", "click Help Text", "wait 8");
-        var spoken = output.ToString().Split('\n').Where(line => line.StartsWith("speaks: ")).ToArray();
-        var expected = new[] { "Heart menu. Use the arrow keys and Enter.", "Menu", "Open the menu, choose a feature, and press Enter or click to use it." };
-        Assert.Equal(speaks ? expected : new string[0], spoken.Select(line => line.Substring(8).TrimEnd('\r')));
-        Do("click Close Help Button", "key DownArrow", "key DownArrow", "key Return");
-        Assert.Equal("Close Heart", Text("Open Heart Button Text"));
+        Do("key DownArrow", "wait 8", "key UpArrow", "wait 8", "key Return");
+        Assert.Equal(90, ((RectTransform)Find("Menu Items").transform).anchoredPosition.x);
+        Do("click Heartbeat Button", "slide Heartbeat Slider 100", "wait 8", "click Help Button", "click Help Text", "wait 8");
+        var spoken = output.ToString().Split('\n').Where(line => line.StartsWith("speaks: ")).Select(line => line.Substring(8).TrimEnd('\r'));
+        var expected = new[] { "Heart menu. Use the arrow keys and Enter.", "Menu", "100 bpm", "Open the menu, choose a feature, and press Enter or click to use it." };
+        Assert.Equal(speaks ? expected : new string[0], spoken);
     }
 }

@@ -1,5 +1,4 @@
 using ElmeTra;
-using TMPro;
 using UnityEngine;
 using Xunit;
 
