@@ -42,7 +42,7 @@ namespace Crosstales.RTVoice
         private int count;
 
         /// <summary>Raised with the uid of an utterance that has ended or was silenced.</summary>
-        public event Action<string> OnSpeakComplete;
+        internal event Action<string> OnSpeakComplete;
 
         /// <summary>Speaks the text and returns its uid; a disabled speaker says nothing and returns null.</summary>
         public string Speak(string text)

@@ -23,16 +23,12 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object other) => other is Object o ? this == o : other is null && destroyed;
         public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-        public override string ToString() => name;
 
         public static GameObject Instantiate(GameObject original) => Engine.Instantiate(original);
-        public static void Destroy(Object obj) => Engine.Destroy(obj as GameObject ?? ((Component)obj).gameObject);
+        public static void Destroy(GameObject obj) => Engine.Destroy(obj);
         public static T FindObjectOfType<T>() where T : Component => Engine.Live<T>().FirstOrDefault();
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-            (target as GameObject ?? ((Component)target).gameObject).keep = true;
-        }
+        public static void DontDestroyOnLoad(GameObject target) => target.keep = true;
     }
 
     public sealed class GameObject : Object

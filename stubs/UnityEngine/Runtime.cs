@@ -9,11 +9,11 @@ namespace UnityEngine
     public static class Time
     {
         /// <summary>The frame loop's fixed step, in seconds.</summary>
-        public static float deltaTime { get; set; } = 0.1f;
+        public static float deltaTime => 0.1f;
         public static int frameCount { get; internal set; }
     }
 
-    public enum KeyCode { None, Return, KeypadEnter, UpArrow, DownArrow, LeftShift, W, A, S, D, Minus, Equals, KeypadMinus, KeypadPlus }
+    public enum KeyCode { Return, KeypadEnter, UpArrow, DownArrow, LeftShift, W, A, S, D, Minus, Equals, KeypadMinus, KeypadPlus }
 
     public static class Input
     {
@@ -34,7 +34,7 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, OSXPlayer, IPhonePlayer, Android }
+    public enum RuntimePlatform { LinuxPlayer, IPhonePlayer, Android }
 
     public static class Application
     {

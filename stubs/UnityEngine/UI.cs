@@ -41,7 +41,7 @@ namespace UnityEngine.UI
 
     public class Selectable : MonoBehaviour, IPointerDownHandler, ISelectHandler, IDeselectHandler
     {
-        public enum Transition { None, ColorTint, SpriteSwap }
+        public enum Transition { ColorTint, SpriteSwap }
 
         public Transition transition = Transition.ColorTint;
         public ColorBlock colors = ColorBlock.defaultColorBlock;
