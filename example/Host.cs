@@ -40,9 +40,10 @@ public class Host
                 default: Console.WriteLine($"unknown command: {words[0]} (click, key, slide, wait, show)"); break;
             }
         }
-        catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+        catch (Exception e)
         {
-            Console.WriteLine($"cannot read '{line}': {e.Message}");
+            // As the engine's console does, the error is printed and the run goes on.
+            Console.WriteLine($"'{line}' failed: {e.GetType().Name}: {e.Message}");
         }
     }
 
