@@ -74,6 +74,10 @@ public class JobTests : Play
         Start("Standalone", RuntimePlatform.IPhonePlayer);
         Assert.Equal(new Vector3(1.4f, 1.4f, 1.4f), Find("HumanHeartContainer").transform.localScale);
         Assert.False(Get<KeyboardController>("HumanHeartContainer").enabled);
+        Menu.SetAppMode(1);
+        var copy = Find("ImageTarget").transform.GetChild(0);
+        Assert.Equal(new Vector3(0, 1.7f, 0), copy.position);
+        Assert.Equal(new Vector3(1, 1, 1), copy.localScale);
     }
 
     [Fact]
@@ -199,6 +203,13 @@ public class JobTests : Play
         Assert.Equal(theme.gameObjectColorBlock.selectedColor, Get<Renderer>("Aorta Pin").GetColor("_Color"));
         Do("click Theme Button", "click Theme Button");
         Assert.Equal(Menu.themes[0].backgroundColor, Camera.main.backgroundColor);
+        var label = new GameObject("Skinned Text");
+        label.SetActive(false);
+        label.AddComponent<TMPro.TextMeshProUGUI>();
+        label.AddComponent<FlexibleUI.FlexibleUIText>().skinData = theme;
+        label.SetActive(true);
+        host.Frames(1);
+        Assert.Equal(theme.textColorBlock.normalColor, label.GetComponent<TMPro.TMP_Text>().color);
     }
 
     [Fact]
@@ -272,11 +283,12 @@ public class JobTests : Play
     public void Job16_ArrowKeysClicksAndSlidersAreReadOnlyInAccessibility(string mode, bool speaks)
     {
         Start(mode);
-        Do("key DownArrow", "wait 8", "key UpArrow", "wait 8", "key Return");
+        Do("key DownArrow", "key DownArrow", "wait 8", "key UpArrow", "wait 8", "key UpArrow", "wait 8", "key Return");
         Assert.Equal(90, ((RectTransform)Find("Menu Items").transform).anchoredPosition.x);
-        Do("click Heartbeat Button", "slide Heartbeat Slider 100", "wait 8", "click Help Button", "click Help Text", "wait 8");
+        Do("click Heartbeat Button", "slide Heartbeat Slider 100", "wait 8", "click Heartbeat Slider", "click Zoom Plus Button", "wait 8");
+        Do("click Pins Button", "key DownArrow", "key DownArrow", "wait 8", "click Help Button", "click Help Text", "wait 8");
         var spoken = output.ToString().Split('\n').Where(line => line.StartsWith("speaks: ")).Select(line => line.Substring(8).TrimEnd('\r'));
-        var expected = new[] { "Heart menu. Use the arrow keys and Enter.", "Menu", "100 bpm", "Open the menu, choose a feature, and press Enter or click to use it." };
+        var expected = new[] { "Open Heart", "Heart menu. Use the arrow keys and Enter.", "Menu", "100 bpm", "Next", "Open the menu, choose a feature, and press Enter or click to use it." };
         Assert.Equal(speaks ? expected : new string[0], spoken);
     }
 }

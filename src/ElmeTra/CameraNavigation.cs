@@ -26,8 +26,8 @@ namespace ElmeTra{
         public void SetCameraPosition(int index) {
             previousIndex = currentIndex;
             currentIndex = index;
-            // Earlier glides are not stopped, so a quick second call runs two coroutines that
-            // fight over the transform until the older one ends.
+            // An earlier glide is stopped, so the new one starts from where the camera is now.
+            StopAllCoroutines();
             StartCoroutine(Interpolate());
         }
 

@@ -247,6 +247,8 @@ namespace ElmeTra
         /// <param name="mode">The application mode to set. (0 = Standalone , 1 = Mobile/AR , 2 = Accessibility)</param>
         public void SetAppMode(int mode)
         {
+            appMode = (AppSettings.AppMode) mode;
+
             // Disable the RTVoice speaker
             var speakerObject = GameObject.Find("RTVoice");
 

@@ -31,13 +31,13 @@ namespace ElmeTra
 
         public void OnDeselect(BaseEventData eventData)
         {
+            isInside = false;
+
             // uid is non-null only while an utterance started by this object is in progress.
             if (uid == null)
                 return;
 
             Singleton<Speaker>.Instance.Silence(uid);
-
-            isInside = false;
         }
 
         public void SpeakText()

@@ -41,12 +41,13 @@ namespace ElmeTra
 
         public void OnDeselect(BaseEventData eventData)
         {
-            // Without a uid there is nothing to stop, and isInside is left unchanged.
+            isInside = false;
+
+            // Without a uid there is nothing to stop.
             if (uid == null)
                 return;
 
             Crosstales.RTVoice.Speaker.Instance.Silence(uid);
-            isInside = false;
         }
 
         public override void OnPointerEnter(PointerEventData eventData)

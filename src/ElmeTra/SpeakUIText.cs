@@ -69,11 +69,12 @@ namespace ElmeTra
 
         public override void OnDeselect(BaseEventData eventData)
         {
+            isInside = false;
+
             if (uid == null)
                 return;
 
             Crosstales.RTVoice.Speaker.Instance.Silence(uid);
-            isInside = false;
         }
 
         public override void OnPointerEnter(PointerEventData eventData)

@@ -18,14 +18,13 @@ namespace FlexibleUI{
         private ColorBlock colorBlock = ColorBlock.defaultColorBlock;
 
         public override void Awake() {
-            // base.Awake runs OnSkinUI before button is set, so that call changes nothing. The
-            // skin applies on a later UpdateSkinUI.
-            base.Awake();
             button = GetComponent<Button>();
             image = GetComponent<Image>();
             textMeshPro = GetComponentInChildren<TextMeshProUGUI>();
             // Cached once. If no EventSystem exists yet, the selected text colour is never shown.
             eventSystem = EventSystem.current;
+            // base.Awake runs OnSkinUI, so it comes after the components it skins are fetched.
+            base.Awake();
         }        
 
         public void OnDisable() {
@@ -34,7 +33,7 @@ namespace FlexibleUI{
         }
         protected override void OnSkinUI() {
             if ((button != null) && (skinData != null)) {
-                button.transition = Selectable.Transition.SpriteSwap;
+                button.transition = Selectable.Transition.ColorTint;
                 button.colors = skinData.buttonColorBlock;
                 if (image != null) {
                     button.targetGraphic = image;

@@ -26,9 +26,9 @@ namespace FlexibleUI
 
 		public override void Awake()
 		{
-			base.Awake();
 			textMeshPro = GetComponent<TextMeshProUGUI>();
 			eventSystem = EventSystem.current;
+			base.Awake();
 		}
 
 		/// <summary>

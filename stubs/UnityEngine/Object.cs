@@ -150,6 +150,8 @@ namespace UnityEngine
             if (routine.MoveNext()) Engine.coroutines.Add(coroutine);
             return coroutine;
         }
+
+        public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
     }
 
     public sealed class Coroutine
