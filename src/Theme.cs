@@ -26,10 +26,10 @@ public class Theme : MonoBehaviour{
     /// </summary>
     private void GetFlexibleUI() {
         flexibleUI.Clear();
-        Transform[] t = GetComponentsInChildren<Transform>(true);
-        foreach (Transform k in t) {
-            if (k.GetComponent<FlexibleUIBase>() != null) {
-                flexibleUI.Add(k.gameObject);
+        Transform[] children = GetComponentsInChildren<Transform>(true);
+        foreach (Transform child in children) {
+            if (child.GetComponent<FlexibleUIBase>() != null) {
+                flexibleUI.Add(child.gameObject);
             }
         }
     }
@@ -45,10 +45,10 @@ public class Theme : MonoBehaviour{
         if (themeIndex >= themes.Count) {
             themeIndex = 0;
         }
-        foreach (GameObject k in flexibleUI) {
-            if (k.GetComponent<FlexibleUIBase>() != null) {
-                k.GetComponent<FlexibleUIBase>().skinData = themes[themeIndex];
-                k.GetComponent<FlexibleUIBase>().UpdateSkinUI();
+        foreach (GameObject flexible in flexibleUI) {
+            if (flexible.GetComponent<FlexibleUIBase>() != null) {
+                flexible.GetComponent<FlexibleUIBase>().skinData = themes[themeIndex];
+                flexible.GetComponent<FlexibleUIBase>().UpdateSkinUI();
             }
         }
         if (backgroundColor) {
