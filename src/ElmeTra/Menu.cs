@@ -863,7 +863,6 @@ namespace ElmeTra
                 // Set menu for other menu 
                 var menuNav = new Navigation();
                 menuNav.mode = Navigation.Mode.Explicit;
-                menuNav.mode = Navigation.Mode.Explicit;
                 menuNav.selectOnUp = zoomMinusButton;
                 menuNav.selectOnDown = introLabel;
                 menuButton.navigation = menuNav;
