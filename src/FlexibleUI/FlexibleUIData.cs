@@ -11,7 +11,7 @@ namespace FlexibleUI{
             [Header("Panel Settings")]
             public Sprite panelSprite;
             /// <summary>
-            /// Read only by Theme, and only when its backgroundColor flag is set.
+            /// Menu paints the camera with it, and Theme does when its backgroundColor flag is set.
             /// </summary>
             public Color backgroundColor = new Color(0f,0f,0f,1f);
             /// <summary>
